@@ -25,13 +25,15 @@ namespace Common
     {
         private static ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        private const string msSourceFTPIP = "ftp://203.0.113.10";
+        public static string msSourceFTPIP = "ftp://203.0.113.10";
         private const string msSourceFTPID = "YOUR_FTP_ID";
         private const string msSourceFTPPWD = "YOUR_FTP_PASSWORD";
 
         private const string msLineBoldDep = "━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━━";
 
         public const int miSpreadRowHeight = 22;
+
+        public static string msSMSConnectionString = "Provider=SQLOLEDB;Data Source=10.1.1.205,1486;User ID=SUREMSG;Password=YOUR_PASSWORD;Initial Catalog=SUREMSG;OLEDB.NET=true";
 
         public static int SendSMSMessage(string rsMessage, string rsPhoneNo, string rsSendPhoneNo)
         {
@@ -41,7 +43,7 @@ namespace Common
             {
                 OleDbConnection m_OleDbConn = new OleDbConnection();
 
-                m_OleDbConn.ConnectionString = "Provider=SQLOLEDB;Data Source=10.1.1.205,1486;User ID=SUREMSG;Password=YOUR_PASSWORD;Initial Catalog=SUREMSG;OLEDB.NET=true";
+                m_OleDbConn.ConnectionString = msSMSConnectionString;
 
                 OleDbCommand m_LoadCmd = new OleDbCommand();
                 try
@@ -161,7 +163,7 @@ namespace Common
                 int iOriginLen = clsCommonVB.LengthH(rsVal);
                 if (iOriginLen > riLen)
                 {
-                    rtnVal = rsVal.Substring(0, riLen);
+                    rsVal = rsVal.Substring(0, riLen);
                 }
                 else
                 {
@@ -190,7 +192,7 @@ namespace Common
                 int iOriginLen = clsCommonVB.LengthH(rsVal);
                 if (iOriginLen > riLen)
                 {
-                    rtnVal = rsVal.Substring(0, riLen);
+                    rsVal = rsVal.Substring(0, riLen);
                 }
                 else
                 {

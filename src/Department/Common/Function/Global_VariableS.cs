@@ -3,7 +3,6 @@ using log4net;
 using Microsoft.Win32;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using FarPoint.Win.Spread.CellType;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using FarPoint.Win.Spread;
