@@ -10,7 +10,6 @@ namespace FarPoint.Win.Spread.Model
 {
     public enum IncludeHeaders
     {
-        None,
         ColumnHeadersCustomOnly
     }
 }
@@ -19,24 +18,21 @@ namespace FarPoint.Win.Spread
 {
     public class FpSpread
     {
-        public SheetView ActiveSheet { get; set; } = new SheetView();
+        public SheetView ActiveSheet { get; } = new SheetView();
 
+        /// <summary>첫 행에 열 머리글, 그 아래 셀 값을 .xls 로 쓴다</summary>
         public bool SaveExcel(string rsFileName, Model.IncludeHeaders rIncludeHeaders)
         {
             IWorkbook lWorkbook = new HSSFWorkbook();
             ISheet lSheet = lWorkbook.CreateSheet("Sheet1");
-            int liFirstRow = rIncludeHeaders == Model.IncludeHeaders.None ? 0 : 1;
 
-            for (int c = 0; c < ActiveSheet.ColumnCount; c++)
+            for (int r = 0; r <= ActiveSheet.RowCount; r++)
             {
-                if (liFirstRow == 1)
+                IRow lRow = lSheet.CreateRow(r);
+                for (int c = 0; c < ActiveSheet.ColumnCount; c++)
                 {
-                    (lSheet.GetRow(0) ?? lSheet.CreateRow(0)).CreateCell(c).SetCellValue(ActiveSheet.Columns.Get(c).Label);
-                }
-                for (int r = 0; r < ActiveSheet.RowCount; r++)
-                {
-                    object lValue = ActiveSheet.Cells[r, c].Value;
-                    ICell lCell = (lSheet.GetRow(r + liFirstRow) ?? lSheet.CreateRow(r + liFirstRow)).CreateCell(c);
+                    object lValue = r == 0 ? ActiveSheet.Columns.Get(c).Label : ActiveSheet.Cells[r - 1, c].Value;
+                    ICell lCell = lRow.CreateCell(c);
                     if (lValue is int || lValue is long || lValue is double || lValue is decimal)
                     {
                         lCell.SetCellValue(Convert.ToDouble(lValue));
@@ -58,7 +54,7 @@ namespace FarPoint.Win.Spread
 
     public class SheetView
     {
-        public bool Protect { get; set; } = true;
+        public bool Protect { get; set; }
         public int RowCount { get; set; }
         public Cells Cells { get; } = new Cells();
         public Columns Columns { get; } = new Columns();

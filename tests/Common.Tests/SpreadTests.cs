@@ -82,6 +82,7 @@ namespace Common.Tests
         public void SaveSpreadToExcel()
         {
             FpSpread lSpread = MakeSpread();
+            lSpread.ActiveSheet.Protect = true;
             string lsDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
             string lsPath = FunctionLibrary.saveSpreadToExcel(lSpread, lsDir, "매출 현황");
