@@ -47,6 +47,11 @@ namespace System.Data.OleDb
             mConnection.ConnectionString = lBuilder.ConnectionString;
             mConnection.Open();
         }
+
+        public void Close()
+        {
+            mConnection.Close();
+        }
     }
 
     public class OleDbParameter
@@ -106,6 +111,11 @@ namespace System.Data.OleDb
                 lCommand.Parameters.Add(new MySqlParameter { Value = lParam.SentValue ?? DBNull.Value });
             }
             return lCommand;
+        }
+
+        /// <summary>명령은 따로 쥔 자원이 없다 (MySqlCommand 는 실행마다 닫는다)</summary>
+        public void Dispose()
+        {
         }
 
         public int ExecuteNonQuery()

@@ -89,6 +89,11 @@ namespace Common
                 {
                     MessageBox.Show("Error : " + e.Message);
                 }
+                finally
+                {
+                    m_LoadCmd.Dispose();
+                    m_OleDbConn.Close();
+                }
 
                 return retValue;
             }
@@ -308,7 +313,7 @@ namespace Common
             }
             catch (Exception ex)
             {
-                
+                throw new Exception(ex.Message);
             }
 
 
@@ -427,6 +432,7 @@ namespace Common
                         strRetFileName = rename(strRetFileName, strRetFileName, strExe, iPage, iSeqLen);
 
                         cloneBitmap.Save(strRetFileName, imgFormat);
+                        cloneBitmap.Dispose();
 
                         iFileSize = getFileLength(strRetFileName);
 
@@ -448,6 +454,7 @@ namespace Common
                     strRetFileName = rename(strRetFileName, strRetFileName, strExe);
 
                     cloneBitmap.Save(strRetFileName, imgFormat);
+                    cloneBitmap.Dispose();
 
                     iFileSize = getFileLength(strRetFileName);
 
@@ -458,6 +465,8 @@ namespace Common
                 }
                 
 
+                image.Dispose();
+                image2.Dispose();
                 WebBrowser1.Dispose();
 
                 if (!bChk)
@@ -580,6 +589,7 @@ namespace Common
                         strRetFileName = rename(strRetFileName, strRetFileName, strExe, iPage, iSeqLen);
 
                         cloneBitmap.Save(strRetFileName, imgFormat);
+                        cloneBitmap.Dispose();
 
                         bChk = true;
                     }
@@ -588,17 +598,19 @@ namespace Common
                 {
                     WebBrowser1.DrawToBitmap(image, new System.Drawing.Rectangle(0, 0, WebBrowser1.Width, WebBrowser1.Height));
 
-                    strRetFileName = strFileName + "." + strSep + strForm + strExe;
+                    strRetFileName = strFileName + "." + strExe;
 
                     strRetFileName = rename(strRetFileName, strRetFileName, strExe);
 
 
 
-                    image.Save(strFileName + "." + strExe, imgFormat);
+                    image.Save(strRetFileName, imgFormat);
 
                     bChk = true;
                 }
 
+                image.Dispose();
+                image2.Dispose();
                 WebBrowser1.Dispose();
 
                 if (!bChk)

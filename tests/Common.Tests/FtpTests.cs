@@ -57,7 +57,7 @@ namespace Common.Tests
             File.WriteAllBytes(Path.Combine(msServerDir, "report.txt"), lbData);
 
             FunctionLibrary.sbGetServerToLocal("/report.txt", msLocalDir, "local.txt");
-            FunctionLibrary.sbGetServerToLocal("/missing.txt", msLocalDir, "missing.txt");
+            Assert.Throws<Exception>(() => FunctionLibrary.sbGetServerToLocal("/missing.txt", msLocalDir, "missing.txt"));
 
             Assert.Equal(lbData, File.ReadAllBytes(Path.Combine(msLocalDir, "local.txt")));
             Assert.False(File.Exists(Path.Combine(msLocalDir, "missing.txt")));

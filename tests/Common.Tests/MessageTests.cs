@@ -85,6 +85,10 @@ namespace Common.Tests
                                  new object[] { lReader[0], lReader[1], lReader[2], lReader[3], lReader[4] });
                     Assert.False(lReader.Read());
                 }
+
+                // 보낸 뒤 닫은 연결은 풀에서 다시 쓰여, 이 연결과 합쳐 둘만 남는다
+                FunctionLibrary.SendSMSMessage("배치 오류", "010-1234-5678", null);
+                Assert.Equal(2L, new MySqlCommand("SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE USER = 'SUREMSG'", lConn).ExecuteScalar());
             }
         }
     }

@@ -22,7 +22,7 @@ namespace Common
         /// <param name="regVal"> 레지스트리 이름 </param>
         public static string ReadRegistry(string rsRoot, string regVal)
         {
-            Microsoft.Win32.RegistryKey objRegKey = (Registry.LocalMachine.OpenSubKey("SOFTWARE\\FENBETO Program\\" + rsRoot, true));
+            Microsoft.Win32.RegistryKey objRegKey = (Registry.LocalMachine.OpenSubKey("SOFTWARE\\FENBETO Program\\" + rsRoot, false));
             
             if (objRegKey == null)
                 return "";
