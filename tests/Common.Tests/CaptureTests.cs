@@ -73,12 +73,13 @@ namespace Common.Tests
         [Fact]
         public void WithFormNamesPagesAndSkipsTakenName()
         {
-            FunctionLibrary.Capture(MakePage(63), Path.Combine(msDir, "form"), "_", "A", "jpg", true);
+            string lsPage = MakePage(63);
+            FunctionLibrary.Capture(lsPage, Path.Combine(msDir, "form"), "_", "A", "jpg", true);
 
             Assert.Equal(new Size(800, 1008), SizeOf(Path.Combine(msDir, "form_01_A.jpg")));
 
             File.WriteAllText(Path.Combine(msDir, "form.jpg"), "");
-            FunctionLibrary.Capture(MakePage(63), Path.Combine(msDir, "form"), "_", "A");
+            FunctionLibrary.Capture(lsPage, Path.Combine(msDir, "form"), "_", "A");
 
             Assert.Equal(0, new FileInfo(Path.Combine(msDir, "form.jpg")).Length);
             Assert.Equal(new Size(800, 1008), SizeOf(Path.Combine(msDir, "form(복사본).jpg")));
