@@ -79,7 +79,7 @@ namespace Common
              
                     m_LoadCmd.Connection = m_OleDbConn;
                     m_LoadCmd.CommandText = strSQL;
-                    m_LoadCmd.Parameters.AddWithValue("@CALLPHONE", rsPhoneNo.ToString().Replace("-", ""));
+                    m_LoadCmd.Parameters.AddWithValue("@CALLPHONE", rsPhoneNo.Replace("-", ""));
                     m_LoadCmd.Parameters.AddWithValue("@REQPHONE", rsSendPhoneNo ?? "");
                     m_LoadCmd.Parameters.AddWithValue("@MSG", rsMessage ?? "");
 
@@ -116,7 +116,7 @@ namespace Common
             }
         }
 
-        public static void sbAddLog(string rsLogMsg, System.Windows.Forms.TextBox rTxtBox, System.Boolean rbAppendStartBold = false, System.Boolean rbAppendEndBold = false)
+        public static void sbAddLog(string rsLogMsg, TextBox rTxtBox, bool rbAppendStartBold = false, bool rbAppendEndBold = false)
         {
             string lsMsg = "[" + DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "] " + rsLogMsg;
             if (rbAppendStartBold) rTxtBox.AppendText(msLineBoldDep + Environment.NewLine);
@@ -161,8 +161,6 @@ namespace Common
 
         public static string MakeSpaceLen(string rsVal, int riLen)
         {
-            string rtnVal = "";
-
             try
             {
                 int iOriginLen = clsCommonVB.LengthH(rsVal);
@@ -190,8 +188,6 @@ namespace Common
         
         public static string MakeSpaceLenL(string rsVal, int riLen)
         {
-            string rtnVal = "";
-
             try
             {
                 int iOriginLen = clsCommonVB.LengthH(rsVal);
@@ -446,7 +442,7 @@ namespace Common
                 {
                     logger.Info("no cut , make : Height : " + WebBrowser1.Height + " , TotalPage : " + iPageCount.ToString() + Environment.NewLine);
 
-                    Rectangle cloneRect = new Rectangle(0, 0, WebBrowser1.Width, (iHeight / 1));
+                    Rectangle cloneRect = new Rectangle(0, 0, WebBrowser1.Width, iHeight);
 
                     Bitmap cloneBitmap = image2.Clone(cloneRect, pixelFormat);
                     strRetFileName = strFileName + "." + strExe;
@@ -472,7 +468,7 @@ namespace Common
                 if (!bChk)
                 {
                     bFail = true;
-                    logger.Info("err:" + strURL + " 파일 생성실패!! , 파일사이즈 : " + string.Format("{0:#,###}", Convert.ToDouble(iFileSize)).ToString().PadLeft(5, Convert.ToChar(" ")) + " KB");
+                    logger.Info("err:" + strURL + " 파일 생성실패!! , 파일사이즈 : " + string.Format("{0:#,###}", iFileSize).PadLeft(5, ' ') + " KB");
                 }
             }
             catch (Exception ex)
@@ -490,7 +486,7 @@ namespace Common
             FileInfo file = new FileInfo(rsFilePath);
             if (file.Exists) //파일이 있을때에만
             {
-                rtnVal = 1.0 * Convert.ToDouble(file.Length) / 1024;
+                rtnVal = file.Length / 1024.0;
             }
 
             return rtnVal;

@@ -12,12 +12,12 @@ namespace Common
             cbo.Items.Clear();
             if (rbAll) //전체콜드 있다면.
             {
-                cbo.Items.Add("[" + "".PadRight(riPadLen, Convert.ToChar(" ")) + "] 전체");
+                cbo.Items.Add("[" + "".PadRight(riPadLen, ' ') + "] 전체");
             }
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                cbo.Items.Add("[" + dt.Rows[i][rsKey].ToString().Trim().PadLeft(riPadLen, Convert.ToChar(" ")) + "] " + dt.Rows[i][rsValue].ToString().Trim());
+                cbo.Items.Add("[" + dt.Rows[i][rsKey].ToString().Trim().PadLeft(riPadLen, ' ') + "] " + dt.Rows[i][rsValue].ToString().Trim());
                 if (rsSelectVal == dt.Rows[i][rsKey].ToString().Trim())
                 {
                     cbo.SelectedIndex = cbo.Items.Count - 1;

@@ -22,12 +22,12 @@ namespace Common
         /// <param name="regVal"> 레지스트리 이름 </param>
         public static string ReadRegistry(string rsRoot, string regVal)
         {
-            Microsoft.Win32.RegistryKey objRegKey = (Registry.LocalMachine.OpenSubKey("SOFTWARE\\FENBETO Program\\" + rsRoot, false));
+            Microsoft.Win32.RegistryKey objRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\FENBETO Program\\" + rsRoot, false);
             
             if (objRegKey == null)
                 return "";
 
-            if (null != (objRegKey.GetValue(regVal)))
+            if (null != objRegKey.GetValue(regVal))
             {
                 return Convert.ToString(objRegKey.GetValue(regVal));
             }

@@ -145,7 +145,7 @@ namespace Common
                         oleDbCmd.Parameters.Clear();
                         objParam = new OleDbParameter("param1", OleDbType.VarChar, 24); objParam.Value = msMessageid; oleDbCmd.Parameters.Add(objParam);
                         objParam = new OleDbParameter("param2", OleDbType.Integer);     objParam.Value = (i + 1); oleDbCmd.Parameters.Add(objParam);
-                        objParam = new OleDbParameter("param3", OleDbType.VarChar, 120); objParam.Value = rsMessageText[i].ToString(); oleDbCmd.Parameters.Add(objParam);
+                        objParam = new OleDbParameter("param3", OleDbType.VarChar, 120); objParam.Value = rsMessageText[i]; oleDbCmd.Parameters.Add(objParam);
                         objParam = new OleDbParameter("param4", OleDbType.VarChar, 8); objParam.Value = lsCurDate; oleDbCmd.Parameters.Add(objParam);
                         objParam = new OleDbParameter("param5", OleDbType.VarChar, 6); objParam.Value = lsCurTime; oleDbCmd.Parameters.Add(objParam);
                         objParam = new OleDbParameter("param5", OleDbType.VarChar, 6); objParam.Value = rsEmpNo; oleDbCmd.Parameters.Add(objParam);
