@@ -45,10 +45,10 @@ namespace Common
         {
             string lsCurDate;
             string lsCurTime;
-            string msMessageid;
+            string lsMessageID;
             lsCurDate = DateTime.Now.ToString("yyyyMMdd");
             lsCurTime = DateTime.Now.ToString("HHmmss");
-            msMessageid = lsCurDate + lsCurTime + rsSendDECD + rsTargetDECD;
+            lsMessageID = lsCurDate + lsCurTime + rsSendDECD + rsTargetDECD;
 
 
             try
@@ -72,7 +72,7 @@ namespace Common
 
                 /*구분값 세팅*/
                 oleDbCmd.Parameters.Clear();
-                objParam = new OleDbParameter("param1", OleDbType.VarChar, 24); objParam.Value = msMessageid; oleDbCmd.Parameters.Add(objParam);
+                objParam = new OleDbParameter("param1", OleDbType.VarChar, 24); objParam.Value = lsMessageID; oleDbCmd.Parameters.Add(objParam);
 
                 /*적용*/
                 oleDbCmd.CommandText = SQL;
@@ -104,7 +104,7 @@ namespace Common
                     /*구분값 세팅*/
                     /* #  pt_message  #*/
                     oleDbCmd.Parameters.Clear();
-                    objParam = new OleDbParameter("param1", OleDbType.VarChar, 24); objParam.Value = msMessageid; oleDbCmd.Parameters.Add(objParam); //메시지ID
+                    objParam = new OleDbParameter("param1", OleDbType.VarChar, 24); objParam.Value = lsMessageID; oleDbCmd.Parameters.Add(objParam); //메시지ID
                     objParam = new OleDbParameter("param2", OleDbType.VarChar, 6); objParam.Value = rsSendDECD; oleDbCmd.Parameters.Add(objParam); //발신부서
                     objParam = new OleDbParameter("param3", OleDbType.VarChar, 6); objParam.Value = rsTargetDECD; oleDbCmd.Parameters.Add(objParam); //수신부서
                     objParam = new OleDbParameter("param4", OleDbType.VarChar, 1); objParam.Value = ""; oleDbCmd.Parameters.Add(objParam); //접수확인여부
@@ -143,12 +143,12 @@ namespace Common
                         /*구분값 세팅*/
                         /* #  쪽지 내용  #*/
                         oleDbCmd.Parameters.Clear();
-                        objParam = new OleDbParameter("param1", OleDbType.VarChar, 24); objParam.Value = msMessageid; oleDbCmd.Parameters.Add(objParam);
+                        objParam = new OleDbParameter("param1", OleDbType.VarChar, 24); objParam.Value = lsMessageID; oleDbCmd.Parameters.Add(objParam);
                         objParam = new OleDbParameter("param2", OleDbType.Integer);     objParam.Value = (i + 1); oleDbCmd.Parameters.Add(objParam);
                         objParam = new OleDbParameter("param3", OleDbType.VarChar, 120); objParam.Value = rsMessageText[i]; oleDbCmd.Parameters.Add(objParam);
                         objParam = new OleDbParameter("param4", OleDbType.VarChar, 8); objParam.Value = lsCurDate; oleDbCmd.Parameters.Add(objParam);
                         objParam = new OleDbParameter("param5", OleDbType.VarChar, 6); objParam.Value = lsCurTime; oleDbCmd.Parameters.Add(objParam);
-                        objParam = new OleDbParameter("param5", OleDbType.VarChar, 6); objParam.Value = rsEmpNo; oleDbCmd.Parameters.Add(objParam);
+                        objParam = new OleDbParameter("param6", OleDbType.VarChar, 6); objParam.Value = rsEmpNo; oleDbCmd.Parameters.Add(objParam);
 
 
                         oleDbCmd.Connection = oleDbCn;
